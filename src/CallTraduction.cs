@@ -73,7 +73,7 @@ namespace SYRELIN.Traductor
 			// becomes the error.
 			if (Mensaje.Message == "")
 			{
-				Transaction Tr = new Transaction(FileName, namespacexml);
+				new Transaction(FileName, namespacexml);
 				Transform t = new Transform();
 				t.ToTxt(FileName, FolderMap, FileNameResponse);
 			}
